@@ -9,7 +9,7 @@ using UnityEngine;
 public static class Program {
 
 	static string Where(GameObject o){
-		if(o == null || !GameObject.FindGameObjectsWithTag(o.tag).Contains(o)){
+		if(!Scenes.Alive(o)){
 			return "gone";
 		}
 		return o.name + " " + o.tag + " at " + o.transform.position + (o.transform.parent == null ? "" : " under " + o.transform.parent.gameObject.name);
@@ -19,15 +19,11 @@ public static class Program {
 		return GameObject.FindGameObjectsWithTag(tag).Length;
 	}
 
-	static void Layers(BackgroundScroller s, GameObject layer, int first, int last){
-		for(int i = first; i <= last; i++){
-			do {
-				Engine.Frame();
-			} while(layer.transform.position.y != 0);
-			Console.WriteLine("  {0} wrap {1}: set {2}, {3} coins", layer.name, i, s.StartObs1 ? 1 : 2, Count("DCoin"));
-			foreach(GameObject o in new[] { s.ObstacleTop, s.ObstacleSideB, s.ObstacleBottom, s.ObstacleSideA, s.ObstacleMiddle, GameObject.FindGameObjectsWithTag("DCoin").Last() }){
-				Console.WriteLine("    " + Where(o));
-			}
+	static void Wrap(BackgroundScroller s, GameObject layer, int wrap){
+		Scenes.Wrap(layer);
+		Console.WriteLine("  {0} wrap {1}: set {2}, {3} coins", layer.name, wrap, s.StartObs1 ? 1 : 2, Count("DCoin"));
+		foreach(GameObject o in new[] { s.ObstacleTop, s.ObstacleSideB, s.ObstacleBottom, s.ObstacleSideA, s.ObstacleMiddle, GameObject.FindGameObjectsWithTag("DCoin").Last() }){
+			Console.WriteLine("    " + Where(o));
 		}
 	}
 
@@ -36,12 +32,14 @@ public static class Program {
 		BackgroundScroller s = Scenes.ScrollerScene();
 		s.Bg1Run = true;
 		// LayerOne falls for 500 s before it wraps: the scene starts it, and restarts it, near the end.
-		for(int i = 0; i < 2; i++){
+		for(int i = 1; i <= 2; i++){
 			s.LayerOne.transform.position = new Vector3(0, -4998, 0);
-			Layers(s, s.LayerOne, i + 1, i + 1);
+			Wrap(s, s.LayerOne, i);
 		}
 		s.Bg2Run = true;
-		Layers(s, s.LayerTwo, 1, 3);
+		for(int i = 1; i <= 3; i++){
+			Wrap(s, s.LayerTwo, i);
+		}
 
 		Console.WriteLine("2. Stage cycle");
 		s = Scenes.ScrollerScene();

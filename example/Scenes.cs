@@ -14,6 +14,22 @@ public static class Scenes {
 		}
 	}
 
+	// Runs frames until the layer has wrapped back to y 0.
+	public static void Wrap(GameObject layer){
+		for(int i = 0; i < 1000; i++){
+			Engine.Frame();
+			if(layer.transform.position.y == 0){
+				return;
+			}
+		}
+		throw new InvalidOperationException(layer.name + " did not wrap");
+	}
+
+	// Whether the object is still in the scene.
+	public static bool Alive(GameObject o){
+		return o != null && GameObject.FindGameObjectsWithTag(o.tag).Contains(o);
+	}
+
 	public static BackgroundScroller ScrollerScene(){
 		Engine.Clear();
 		BackgroundScroller s = new GameObject("Scroller").AddComponent<BackgroundScroller>();

@@ -8,22 +8,8 @@ using Xunit;
 /// <summary>One test a job of ../shared/JOBS.md, each on the example's own scenes.</summary>
 public class JobTests {
 
-	internal static void Wrap(GameObject layer){
-		for(int i = 0; i < 1000; i++){
-			Engine.Frame();
-			if(layer.transform.position.y == 0){
-				return;
-			}
-		}
-		Assert.Fail(layer.name + " did not wrap");
-	}
-
 	internal static GameObject[] Named(string name){
 		return GameObject.FindGameObjectsWithTag("Untagged").Where(o => o.name == name).ToArray();
-	}
-
-	static bool Alive(GameObject o){
-		return GameObject.FindGameObjectsWithTag(o.tag).Contains(o);
 	}
 
 	[Fact]
@@ -34,7 +20,7 @@ public class JobTests {
 		Assert.Equal(-10, s.LayerOne.transform.position.y, 2);
 		for(int wrap = 1; wrap <= 2; wrap++){
 			s.LayerOne.transform.position = new Vector3(0, -4999.5f, 0);
-			Wrap(s.LayerOne);
+			Scenes.Wrap(s.LayerOne);
 			Assert.Equal(new Vector3(0, 0, 0), s.LayerOne.transform.position);
 			GameObject[] coins = GameObject.FindGameObjectsWithTag("DCoin");
 			Assert.Equal(wrap, coins.Length);
@@ -85,7 +71,7 @@ public class JobTests {
 		for(int i = 0; i < 60; i++){
 			GameObject old = platform;
 			Scenes.Enter2D(s, old);
-			Assert.False(Alive(old) || Alive(looseCoin) || Alive(looseObstacle));
+			Assert.False(Scenes.Alive(old) || Scenes.Alive(looseCoin) || Scenes.Alive(looseObstacle));
 			platform = GameObject.FindGameObjectsWithTag("Super2").Single();
 			Assert.Equal("Platform(Clone)", platform.name);
 			Assert.Equal(new Vector3(0, 37.5f, 10), platform.transform.position);
@@ -99,13 +85,13 @@ public class JobTests {
 		Assert.InRange(set1, 1, 59);
 		GameObject plain = Scenes.Platform("Plain", "NotSuper");
 		Scenes.Enter2D(s, plain);
-		Assert.False(Alive(plain));
+		Assert.False(Scenes.Alive(plain));
 		GameObject bare = GameObject.FindGameObjectsWithTag("NotSuper").Single();
 		Assert.Equal(new Vector3(0, 37.5f, 10), bare.transform.position);
 		Assert.Same(s.Background.transform, bare.transform.parent);
 		GameObject other = Scenes.Platform("Other", "Untagged");
 		Scenes.Enter2D(s, other);
-		Assert.True(Alive(other) && Alive(platform) && Alive(bare));
+		Assert.True(Scenes.Alive(other) && Scenes.Alive(platform) && Scenes.Alive(bare));
 		Assert.Single(GameObject.FindGameObjectsWithTag("Super2"));
 	}
 
@@ -155,9 +141,9 @@ public class JobTests {
 		Assert.Equal("bg1", spawned.transform.parent.gameObject.name);
 		Assert.Equal(new Vector3(0.00678652f, 15, -2.124306f), spawned.transform.position);
 		Scenes.Run(14.8f);
-		Assert.True(Alive(c.gameObject));
+		Assert.True(Scenes.Alive(c.gameObject));
 		Scenes.Run(0.2f);
-		Assert.False(Alive(c.gameObject));
+		Assert.False(Scenes.Alive(c.gameObject));
 	}
 
 	[Fact]
@@ -175,7 +161,7 @@ public class JobTests {
 		Assert.Equal(new Vector3(0.00678652f, 15, 0), spawned.transform.position);
 		Assert.Equal("bg1", spawned.transform.parent.gameObject.name);
 		Scenes.Run(15);
-		Assert.False(Alive(c.gameObject));
+		Assert.False(Scenes.Alive(c.gameObject));
 		Scenes.Run(60);
 		Assert.Single(Named("Cloud1(Clone)"));
 	}
@@ -199,8 +185,8 @@ public class JobTests {
 		Assert.Equal("bg1", Named("Cloud3(Clone)").Single().transform.parent.gameObject.name);
 		Scenes.Run(199.7f);
 		Assert.Equal(-2, c.transform.position.y);
-		Assert.True(Alive(c.gameObject));
+		Assert.True(Scenes.Alive(c.gameObject));
 		Scenes.Run(0.4f);
-		Assert.False(Alive(c.gameObject));
+		Assert.False(Scenes.Alive(c.gameObject));
 	}
 }

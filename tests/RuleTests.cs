@@ -26,7 +26,7 @@ public class RuleTests {
 				o.transform.position = away;
 			}
 			layer.transform.position = new Vector3(0, nearEnd, 0);
-			JobTests.Wrap(layer);
+			Scenes.Wrap(layer);
 			firstSet += s.StartObs1 ? 1 : 0;
 			GameObject[] other = s.StartObs1 ? set2.Except(set1).ToArray() : set1.Except(set2).ToArray();
 			Assert.All(other, o => Assert.Equal(parked, o.transform.position));

@@ -26,9 +26,8 @@ namespace UnityEngine {
 			List<MonoBehaviour> starting = pending.ToList();
 			pending.Clear();
 			live.AddRange(starting);
-			foreach(string message in new[] { "Awake", "Start" }){
-				Each(starting, message);
-			}
+			Each(starting, "Awake");
+			Each(starting, "Start");
 			Each(live.ToList(), "FixedUpdate");
 			Each(live.ToList(), "Update");
 			foreach(Routine r in routines.ToList()){
