@@ -33,9 +33,9 @@ public class SuperPlatformSpawner : MonoBehaviour {
 
 		
 
-		// The velocity scales with the frame time, so the scroll speed changes with frame rate: at
-		// 60 fps it is about -8.3 units per second.
-		Background.rigidbody2D.velocity =  new Vector3 (0, -(Time.deltaTime * 500), 0); 
+		// Set from the fixed step, so the scroll speed is the same at any frame rate: -10 units per
+		// second with the default 0.02 s step.
+		Background.rigidbody2D.velocity =  new Vector3 (0, -(Time.fixedDeltaTime * 500), 0); 
 
 	}
 
@@ -61,8 +61,8 @@ public class SuperPlatformSpawner : MonoBehaviour {
 			// Keeps the tag so the replacement fires this same branch when it reaches the trigger.
 			NewInstance.tag = "Super2";
 
-			// All three clones are made on every trigger, even those the chosen pattern leaves
-			// unplaced and untagged.
+			// All three clones are made on every trigger; those the chosen pattern leaves unplaced
+			// are destroyed below.
 			GameObject Obs_1 = (GameObject)Instantiate(ObstacleTop);
 			GameObject Obs_2_2 = (GameObject)Instantiate(ObstacleSideB);
 			GameObject Obs_3 = (GameObject)Instantiate(ObstacleBottom);
@@ -147,6 +147,12 @@ public class SuperPlatformSpawner : MonoBehaviour {
 				
 				
 			} 
+
+			foreach (GameObject Obs in new GameObject[] { Obs_1, Obs_2_2, Obs_3 }) {
+				if (Obs.transform.parent == null) {
+					Destroy (Obs);
+				}
+			}
 
 		}		
 

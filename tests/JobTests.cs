@@ -62,6 +62,10 @@ public class JobTests {
 		SuperPlatformSpawner s = Scenes.SpawnerScene();
 		Engine.Frame();
 		Assert.Equal(-10, s.Background.rigidbody2D.velocity.y, 3);
+		Time.deltaTime = 0.01f;
+		Engine.Frame();
+		Time.deltaTime = 0.02f;
+		Assert.Equal(-10, s.Background.rigidbody2D.velocity.y, 3);
 		GameObject looseCoin = new GameObject("Coin");
 		looseCoin.tag = "DCoin";
 		GameObject looseObstacle = new GameObject("Obstacle");
@@ -80,6 +84,7 @@ public class JobTests {
 			Assert.All(carried, o => Assert.Same(platform.transform, o.transform.parent));
 			Assert.All(carried, o => Assert.Equal(22, o.transform.position.y));
 			Assert.Equal(s.StartObs1 ? 3 : 0, carried.Length);
+			Assert.DoesNotContain(GameObject.FindGameObjectsWithTag("Untagged"), o => o.name.EndsWith("(Clone)"));
 			set1 += s.StartObs1 ? 1 : 0;
 		}
 		Assert.InRange(set1, 1, 59);

@@ -64,7 +64,8 @@ namespace UnityEngine {
 	}
 
 	public static class Time {
-		public static float deltaTime { get { return 0.02f; } }
+		// The rendered frame's time: 0.02 s unless the host runs at another frame rate.
+		public static float deltaTime = 0.02f;
 		public static float fixedDeltaTime { get { return 0.02f; } }
 	}
 
