@@ -143,7 +143,7 @@ public class CloudBackgroundSpawner : MonoBehaviour {
 
 	IEnumerator movepos(){
 		yield return new WaitForSeconds(0.001f);
-		transform.position = Vector3.MoveTowards(transform.position, new Vector3(0,2,0), Time.fixedDeltaTime * speed);
+		transform.position = Vector3.MoveTowards(transform.position, new Vector3(0,2,0), Time.deltaTime * speed);
 		
 		StartCoroutine("movepos");
 		
@@ -241,7 +241,7 @@ public class CloudBackgroundOscillator : MonoBehaviour {
 	}
 	IEnumerator movepos(){
 		yield return new WaitForSeconds(0.00001f);
-		transform.position = Vector3.MoveTowards(transform.position, new Vector3(0,2,0), Time.fixedDeltaTime * speed);
+		transform.position = Vector3.MoveTowards(transform.position, new Vector3(0,2,0), Time.deltaTime * speed);
 		
 		StartCoroutine("movepos");
 		
@@ -249,7 +249,7 @@ public class CloudBackgroundOscillator : MonoBehaviour {
 	}
 	IEnumerator movepos3(){
 		yield return new WaitForSeconds(0.00001f);
-		transform.position = Vector3.MoveTowards(transform.position, new Vector3(0,-2,0), Time.fixedDeltaTime * speed);
+		transform.position = Vector3.MoveTowards(transform.position, new Vector3(0,-2,0), Time.deltaTime * speed);
 		
 		StartCoroutine("movepos3");
 		

@@ -21,8 +21,8 @@ public class Barrier : MonoBehaviour {
 	}
 
 	void Update () {
-		float speed = Time.fixedDeltaTime * scrollSpeed;
-		// Capped at 500; with fixedDeltaTime 0.02 and scrollSpeed 1, each frame adds 0.02.
+		float speed = Time.deltaTime * scrollSpeed;
+		// Capped at 500; with scrollSpeed 1 it grows 1 a second at any frame rate.
 		_offset = Mathf.Min(500f, _offset + speed);
 		_material.mainTextureOffset = new Vector2(0f, _offset);
 		Debug.Log(speed);
