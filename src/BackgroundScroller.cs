@@ -135,8 +135,8 @@ public class BackgroundScroller : MonoBehaviour {
 						// entries.
 						int r = Random.Range (0, 4);
 						
-						// The float overload of Random.Range includes 35, so y falls anywhere in
-						// 15..35 inclusive.
+						// Both bounds are ints, so Random.Range excludes 35: y is a whole number
+						// from 15 to 34.
 						ObstacleTop.transform.position = new Vector3 (2.3f, Random.Range (15, 35), 0);
 						// Setting parent after position keeps the world position, so the obstacle
 						// then scrolls with the chosen path object.
